@@ -1,0 +1,92 @@
+#region Imports
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using System.Runtime.Serialization;
+
+#endregion
+
+namespace WELVOVIO.Framework.Core.Collections
+{
+    /// <summary>
+    /// Represents a subset of a collection of items that can be individually accessed by index 
+    /// and contains metadata about the superset collection that this subset was created from.
+    /// </summary>
+    /// <typeparam name="T">The type of object the List should hold.</typeparam>
+    [CollectionDataContract]
+    public class WCFPagedList<T> : IPagedList<T>, IWCFPagedList<T> 
+    {
+        #region Properties
+
+        public IEnumerable<T> Data { get; set; }
+
+        /// <summary>
+        /// Gets the index of the current page.
+        /// </summary>
+        [DataMember]
+        public int PageIndex { get; private set; }
+
+        [DataMember]
+        public int PageSize { get; private set; }
+
+
+        /// <summary>
+        /// Gets the total number of items in all pages.
+        /// </summary>
+        [DataMember]
+        public int TotalCount { get; private set; }
+
+        /// <summary>
+        /// Gets the total number of pages.
+        /// </summary>
+        [DataMember]
+        public int TotalPages { get; private set; }
+
+        #endregion
+
+        /// <summary>
+        /// Constructor - needed for WCF serialization.
+        /// </summary>
+        public WCFPagedList() { }
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="source">An IEnumerable to create the list from.</param>
+        /// <param name="pageIndex">The index of the page.</param>
+        /// <param name="pageSize">The size of the page.</param>
+        public WCFPagedList(IEnumerable<T> source, int pageIndex, int pageSize)
+            : this(source == null ? new List<T>().AsQueryable() : source.AsQueryable(), pageIndex, pageSize)
+        {}
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="source">An IQueryable to create the list from.</param>
+        /// <param name="pageIndex">The index of the page.</param>
+        /// <param name="pageSize">The size of the page.</param>
+        public WCFPagedList(IQueryable<T> source, int pageIndex, int pageSize)
+        {
+            LoadProperties(source.Count(), pageIndex, pageSize);
+
+            if (pageSize > -1)
+            { Data = source.Skip(pageIndex * pageSize).Take(pageSize).ToList(); }
+            else
+            { Data = source.ToList(); }
+        }
+
+        private void LoadProperties(int totalCount, int pageIndex, int pageSize)
+        {
+            TotalCount = totalCount;
+            TotalPages = totalCount / pageSize;
+
+            if (totalCount % pageSize > 0)
+            { TotalPages++; }
+
+            PageIndex = pageIndex;
+            PageSize = pageSize;
+        }
+    }
+}

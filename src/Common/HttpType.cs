@@ -1,0 +1,8 @@
+namespace WELVOVIO.Framework.Core.Common
+{
+    public enum HttpType
+    {
+        Get,
+        Post
+    }
+}

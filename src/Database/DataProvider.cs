@@ -1,0 +1,9 @@
+namespace WELVOVIO.Framework.Core.Database
+{
+    public enum DataProvider
+    {
+        Odbc,
+        OleDb,
+        SqlServer
+    }
+}

@@ -1,0 +1,9 @@
+namespace WELVOVIO.Framework.Core.Logging
+{
+    public enum LogType
+    {
+        Event = 1,
+
+        File = 2,
+    }
+}

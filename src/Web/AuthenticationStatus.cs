@@ -1,0 +1,13 @@
+namespace WELVOVIO.Framework.Core.Web
+{
+    public enum AuthenticationStatus
+    {
+        AccountDisabled,
+
+        InvalidUsername,
+
+        InvalidPassword,
+
+        Success
+    }
+}
