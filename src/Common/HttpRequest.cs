@@ -86,14 +86,14 @@ namespace WELVOVIO.Framework.Core.Common
                     if (url.Contains("?"))
                     { postVars.Insert(0, "&"); }
 
-                    dataUrl = url + "?" + postVars.ToString(0, postVars.Length - 1);
+                    dataUrl = url + (url.Contains("?") ? "" : "?") + postVars.ToString(0, postVars.Length - 1);
                     httpReq = System.Net.WebRequest.Create(dataUrl).As<HttpWebRequest>();
+                    httpReq.Method = "GET";
                     if (oAuth.IsNotNull())
                     {
                         oAuth.Parameters = parameters;
                         oAuth.AddToRequest(httpReq);
                     }
-                    httpReq.Method = "GET";
 
                     if (credentials.IsNotNull())
                     {
@@ -114,12 +114,12 @@ namespace WELVOVIO.Framework.Core.Common
                     bytes = new ASCIIEncoding().GetBytes(string.Join("&", postargs));
 
                     httpReq = System.Net.WebRequest.Create(url).As<HttpWebRequest>();
+                    httpReq.Method = "POST";
                     if (oAuth.IsNotNull())
                     {
                         oAuth.Parameters = parameters;
                         oAuth.AddToRequest(httpReq);
                     }
-                    httpReq.Method = "POST";
                     httpReq.ContentLength = bytes.Length;
                     httpReq.ContentType = "application/x-www-form-urlencoded";
 
