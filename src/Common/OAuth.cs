@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Web;
 using WELVOVIO.Framework.Core.Extensions;
 
 #endregion
@@ -26,7 +27,7 @@ namespace WELVOVIO.Framework.Core.Common
         /// </summary>
         public string Nonce { get; set; }
         /// <summary>
-        /// The request's parameters, signed beside the oauth_* ones.
+        /// The request's parameters (query or form body), signed beside the oauth_* ones.
         /// </summary>
         public Dictionary<string, string> Parameters { get; set; }
         /// <summary>
@@ -54,7 +55,8 @@ namespace WELVOVIO.Framework.Core.Common
         #region Methods
 
         /// <summary>
-        /// Signs the request and sets its Authorization header.
+        /// Signs the request and sets its Authorization header. The signed parameters are the oauth_* ones,
+        /// Parameters and the pairs of the request's query that Parameters does not already hold.
         /// </summary>
         /// <param name="request"></param>
         public void AddToRequest(HttpWebRequest request)
@@ -71,9 +73,13 @@ namespace WELVOVIO.Framework.Core.Common
 
             var uri = request.RequestUri;
             var baseUri = uri.Scheme.ToLowerInvariant() + "://" + uri.Host.ToLowerInvariant() + (uri.IsDefaultPort ? "" : ":" + uri.Port) + uri.AbsolutePath;
-            var normalized = string.Join("&", oauth.Concat(Parameters ?? new Dictionary<string, string>())
-                .Select(kv => kv.Key.UrlEncode() + "=" + kv.Value.UrlEncode())
-                .OrderBy(p => p, StringComparer.Ordinal));
+            var pairs = oauth.Concat(Parameters ?? new Dictionary<string, string>()).ToList();
+            var query = HttpUtility.ParseQueryString(uri.Query);
+            pairs.AddRange(query.AllKeys.Where(k => k != null).SelectMany(k => query.GetValues(k), (k, v) => new KeyValuePair<string, string>(k, v)).Where(kv => !pairs.Contains(kv)).ToList());
+            var normalized = string.Join("&", pairs
+                .Select(kv => new KeyValuePair<string, string>(kv.Key.UrlEncode(), kv.Value.UrlEncode()))
+                .OrderBy(kv => kv.Key, StringComparer.Ordinal).ThenBy(kv => kv.Value, StringComparer.Ordinal)
+                .Select(kv => kv.Key + "=" + kv.Value));
             var baseString = request.Method.ToUpperInvariant() + "&" + baseUri.UrlEncode() + "&" + normalized.UrlEncode();
 
             using (var hmac = new HMACSHA1(Encoding.ASCII.GetBytes(ConsumerSecret.UrlEncode() + "&" + TokenSecret.UrlEncode())))
