@@ -59,7 +59,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator Is(object value)
         {
-            return Is(value, "Value must equal " + value.ToString());
+            return Is(value, "Value must equal " + value);
         }
 
         public Validator Is(object value, string message)
@@ -68,7 +68,7 @@ namespace WELVOVIO.Framework.Core.Validation
                 return this;
             if (_itemToValidate == null && value != null)
                 return CheckForErrors(false, message);
-            return CheckForErrors(value.Equals(_itemToValidate), message);
+            return CheckForErrors(Equals(value, _itemToValidate), message);
         }
 
         public Validator IsAlpha()
@@ -129,7 +129,7 @@ namespace WELVOVIO.Framework.Core.Validation
             else
             {
                 string val = Rule.IsNumeric(_itemToValidate.ToString()) ? _itemToValidate.ToString().TrimStart(new char[] { '-' }) : null;
-                return CheckForErrors((val != null) ? (val.Contains(".") ? (val.Length <= precision + 1 && val.Split(new char[] { '.' })[1].Length <= scale) : (val.Length <= (precision - scale))) : false, message);
+                return CheckForErrors((val != null) ? (val.Contains(".") ? (val.IndexOf('.') <= precision - scale && val.Split(new char[] { '.' })[1].Length <= scale) : (val.Length <= (precision - scale))) : false, message);
             }
         }
 
@@ -218,7 +218,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsNot(object value)
         {
-            return IsNot(value, "Value must not equal " + value.ToString());
+            return IsNot(value, "Value must not equal " + value);
         }
 
         public Validator IsNot(object value, string message)
@@ -228,7 +228,7 @@ namespace WELVOVIO.Framework.Core.Validation
             else if (_itemToValidate == null && value != null)
                 return this;
             else
-                return CheckForErrors(!value.Equals(_itemToValidate), message);
+                return CheckForErrors(!Equals(value, _itemToValidate), message);
         }
 
         public Validator IsNotEmpty()
