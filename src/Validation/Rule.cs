@@ -48,7 +48,7 @@ namespace WELVOVIO.Framework.Core.Validation
         /// </summary>
         public static bool IsUrl(string value)
         {
-            return Regex.IsMatch(value, @"^https?://[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*(:\d+)?(/\S*)?$", RegexOptions.IgnoreCase);
+            return Regex.IsMatch(value, @"^https?://[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*(:\d+)?([/?#]\S*)?$", RegexOptions.IgnoreCase);
         }
 
         public static bool IsZipCode(string value)
