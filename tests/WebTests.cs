@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -93,11 +92,6 @@ namespace WELVOVIO.Framework.Core.Tests
         public void RequiredFieldsAreCommaSeparatedPairs()
         {
             HttpContext.Current = null;
-            var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove("AuthRequiredFields");
-            config.AppSettings.Settings.Add("AuthRequiredFields", "ID=7, FirstName=Ada,Bad,A=b=c");
-            config.Save();
-            ConfigurationManager.RefreshSection("appSettings");
             Assert.Equal(new Dictionary<string, string> { { "ID", "7" }, { "FirstName", "Ada" } }, AuthenticationConfig.RequiredAuthorizationFields);
         }
     }
