@@ -49,7 +49,7 @@ namespace WELVOVIO.Framework.Core.Tests
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), response);
             try { new[] { new Item { Id = 7, Name = "Ann" } }.AsQueryable().ToExcel("items.xls"); }
-            finally { HttpContext.Current = null; AppDomain.CurrentDomain.SetData(".appVPath", null); }
+            finally { HttpContext.Current = null; }
             Assert.Contains("<td>7</td><td>Ann</td>", body.ToString());
             Assert.Equal("attachment; filename=items.xls", response.Headers["Content-Disposition"]);
             Assert.Equal("application/vnd.ms-excel", response.ContentType);

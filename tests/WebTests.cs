@@ -23,6 +23,11 @@ namespace WELVOVIO.Framework.Core.Tests
             public AuthenticationStatus Login() => Password == "pw" ? AuthenticationStatus.Success : AuthenticationStatus.InvalidPassword;
         }
 
+        class TestPage : AuthenticationPage
+        {
+            public void Start() => OnInit(EventArgs.Empty);
+        }
+
         public void Dispose() => HttpContext.Current = null;
 
         static Navigation Load()
@@ -67,12 +72,31 @@ namespace WELVOVIO.Framework.Core.Tests
             Assert.Equal("B,C,D", Names(nav, p => !p.IsVisible));
         }
 
-        [Fact]
-        public void SessionKeepsTheSignedInUserAndTheNavigation()
+        static HttpSessionStateContainer StartSession()
         {
             var session = new HttpSessionStateContainer("s", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
             HttpContext.Current = new HttpContext(new System.Web.HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
             SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, session);
+            return session;
+        }
+
+        [Fact]
+        public void PageInTestModeSignsTheTestUserIn()
+        {
+            // Mono's web.config lookup with a context set needs the application's virtual path.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            StartSession();
+            new TestPage().Start();
+            var user = AuthenticationSession.GetUser();
+            Assert.Equal("tester", user.Username);
+            Assert.Equal(7, user.ID);
+            Assert.Equal("Ada", user.FirstName);
+        }
+
+        [Fact]
+        public void SessionKeepsTheSignedInUserAndTheNavigation()
+        {
+            var session = StartSession();
 
             Assert.False(AuthenticationSession.Login(new User { Password = "bad" }));
             Assert.Equal(0, session.Count);
