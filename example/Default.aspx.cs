@@ -14,6 +14,7 @@ namespace Example
         protected void Page_Load(object sender, EventArgs e)
         {
             this.AddCss(ResolveUrl("~/site.css"));
+            this.AddJavaScript(ResolveUrl("~/site.js"));
             UserName.Text = HttpUtility.HtmlEncode(AuthenticationUser == null ? "nobody"
                 : $"{AuthenticationUser.FirstName} ({AuthenticationUser.Username}, #{AuthenticationUser.ID})");
 
