@@ -91,7 +91,7 @@ namespace WELVOVIO.Framework.Core.Card
             sb.Append(Environment.NewLine);
             if (Label.IsNotNullOrEmpty())
             {
-                sb.Append("LABEL");
+                sb.Append("LABEL;");
                 sb.AppendFormat("{0};", Location.GetStringValue());
                 sb.AppendFormat("{0};", Type.GetStringValue());
                 sb.AppendFormat("ENCODING=QUOTED-PRINTABLE:{0}", Label.Replace(Environment.NewLine, "=0D=0A"));
