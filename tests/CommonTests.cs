@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using WELVOVIO.Framework.Core.Collections;
 using WELVOVIO.Framework.Core.Common;
@@ -22,6 +24,17 @@ namespace WELVOVIO.Framework.Core.Tests
             Assert.Equal(new[] { 4, 5, 6, 7, 3 }, w.Data.Concat(new[] { w.TotalCount, w.TotalPages }));
             w = new WCFPagedList<int>((IEnumerable<int>)null, 0, 3);
             Assert.Equal(new[] { 0, 0 }, w.Data.Concat(new[] { w.TotalCount, w.TotalPages }));
+        }
+
+        [Fact]
+        public void WcfPagedListSurvivesADataContractRoundTrip()
+        {
+            var serializer = new DataContractSerializer(typeof(WCFPagedList<int>));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new WCFPagedList<int>(Enumerable.Range(1, 10), 1, 4));
+            stream.Position = 0;
+            var w = (WCFPagedList<int>)serializer.ReadObject(stream);
+            Assert.Equal(new[] { 5, 6, 7, 8, 10, 3, 1, 4 }, w.Data.Concat(new[] { w.TotalCount, w.TotalPages, w.PageIndex, w.PageSize }));
         }
 
         [Fact]

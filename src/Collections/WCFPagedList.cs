@@ -15,11 +15,12 @@ namespace WELVOVIO.Framework.Core.Collections
     /// and contains metadata about the superset collection that this subset was created from.
     /// </summary>
     /// <typeparam name="T">The type of object the List should hold.</typeparam>
-    [CollectionDataContract]
+    [DataContract]
     public class WCFPagedList<T> : IPagedList<T>, IWCFPagedList<T> 
     {
         #region Properties
 
+        [DataMember]
         public IEnumerable<T> Data { get; set; }
 
         /// <summary>
