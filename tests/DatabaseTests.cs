@@ -69,6 +69,15 @@ namespace WELVOVIO.Framework.Core.Tests
             Assert.Equal(1, db.ExecuteStoredProcedureNonQuery("{call dm_add(?, ?)}", P(4, "n4")));
         }
 
+        [Fact]
+        public void SettingTheConnectionStringReachesTheConnection()
+        {
+            var manager = new DatabaseManager(new OdbcConnectionStringBuilder(db.ConnectionString) { ["Pwd"] = "wrong" }.ConnectionString, DataProvider.Odbc);
+            Assert.Throws<OdbcException>(() => manager.ExecuteScalar("SELECT 1"));
+            manager.ConnectionString = db.ConnectionString;
+            Assert.Equal(3L, Convert.ToInt64(manager.ExecuteScalar("SELECT COUNT(*) FROM dm_item")));
+        }
+
         class Item : IDataReaderCreatable
         {
             public string Name;

@@ -34,7 +34,7 @@ namespace WELVOVIO.Framework.Core.Database
         public string ConnectionString
         {
             get { return _connectionString; }
-            set { _connectionString = value; }
+            set { _connectionString = value; _connection.ConnectionString = value; }
         }
 
         /// <summary>
