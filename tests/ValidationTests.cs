@@ -54,6 +54,12 @@ namespace WELVOVIO.Framework.Core.Tests
         }
 
         [Fact]
+        public void IsEmptyStatesItsOwnRule()
+        {
+            Assert.Equal(new[] { "Value must be empty" }, new Validator().Item("abc").IsEmpty().Item("").IsEmpty().Errors);
+        }
+
+        [Fact]
         public void IsDateInFutureRefusesThePastAndNonDates()
         {
             var validator = new Validator().Item(DateTime.Now.AddDays(1)).IsDateInFuture("past")

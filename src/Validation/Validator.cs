@@ -145,7 +145,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsEmpty()
         {
-            return IsEmpty("Value cannot be empty");
+            return IsEmpty("Value must be empty");
         }
 
         public Validator IsEmpty(string message)
