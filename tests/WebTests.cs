@@ -72,6 +72,16 @@ namespace WELVOVIO.Framework.Core.Tests
             Assert.Equal("B,C,D", Names(nav, p => !p.IsVisible));
         }
 
+        [Fact]
+        public void IndexerSetterReplacesTheNamedPoint()
+        {
+            var nav = Load();
+            nav["home"] = new NavigationPoint { Name = "Start", Points = nav["Home"].Points };
+            nav["D"] = new NavigationPoint { Name = "E" };
+            nav["none"] = new NavigationPoint { Name = "F" };
+            Assert.Equal("Start,A,B,C,E,Blog", Names(nav, p => true));
+        }
+
         static HttpSessionStateContainer StartSession()
         {
             var session = new HttpSessionStateContainer("s", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);

@@ -27,7 +27,10 @@ namespace WELVOVIO.Framework.Core.Web
                 var points = Points.SelectRecursive(p => p.Points);
                 var point = points.ToList().Where(p => p.Name.ToLower() == name.ToLower()).SingleOrDefault();
                 if (point != null)
-                    point = value;
+                {
+                    var list = new[] { Points }.Concat(points.Select(p => p.Points)).First(l => l.Contains(point));
+                    list[list.IndexOf(point)] = value;
+                }
             }
         }
         public List<NavigationPoint> Points { get; private set; }
