@@ -71,8 +71,6 @@ namespace WELVOVIO.Framework.Core.Common
             string dataUrl = string.Empty;
             var postVars = new StringBuilder();
             HttpWebRequest httpReq = null;
-            var i = 0;
-            string[] postargs;
             byte[] bytes;
 
             if (url.EndsWith("/") == false && url.Contains("?") == false)
@@ -104,14 +102,8 @@ namespace WELVOVIO.Framework.Core.Common
 
                 case HttpType.Post:
                     dataUrl = url + parameters.ToPostString();
-                    postargs = new string[parameters.Count];
-                    foreach (var kv in parameters)
-                    {
-                        postargs[i] = string.Format("{0}={1}", kv.Key, kv.Value.UrlEncode());
-                        i++;
-                    }
 
-                    bytes = new ASCIIEncoding().GetBytes(string.Join("&", postargs));
+                    bytes = new ASCIIEncoding().GetBytes(parameters.ToPostString());
 
                     httpReq = System.Net.WebRequest.Create(url).As<HttpWebRequest>();
                     httpReq.Method = "POST";
