@@ -14,6 +14,7 @@ namespace WELVOVIO.Framework.Core.Tests
             var address = new VAddress { Location = VLocation.Cell, Type = VAddressType.Parcel, Name = "N", Address = "1 Road", City = "C", State = "S", Zip = "12345", Country = "US", Label = "L" };
             Assert.StartsWith("ADR;CELL;Parcel;ENCODING=QUOTED-PRINTABLE:;N;1 Road;C;S;12345;US;", address.ToString());
             Assert.EndsWith("LABEL;CELL;Parcel;ENCODING=QUOTED-PRINTABLE:L", address.ToString());
+            Assert.StartsWith("ADR;CELL;DOM;ENCODING=QUOTED-PRINTABLE:;N;;Rome;;;;", new VAddress { Name = "N", City = "Rome" }.ToString());
         }
     }
 }

@@ -83,11 +83,11 @@ namespace WELVOVIO.Framework.Core.Card
             sb.AppendFormat("{0};", Location.GetStringValue());
             sb.AppendFormat("{0};", Type.GetStringValue());
             sb.AppendFormat("ENCODING=QUOTED-PRINTABLE:;{0};", Name);
-            sb.AppendFormat("{0};", Address.Replace(Environment.NewLine, "=0D=0A"));
-            sb.AppendFormat("{0};", City.Replace(Environment.NewLine, "=0D=0A"));
-            sb.AppendFormat("{0};", State.Replace(Environment.NewLine, "=0D=0A"));
-            sb.AppendFormat("{0};", Zip.Replace(Environment.NewLine, "=0D=0A"));
-            sb.AppendFormat("{0};", Country.Replace(Environment.NewLine, "=0D=0A"));
+            sb.AppendFormat("{0};", (Address ?? string.Empty).Replace(Environment.NewLine, "=0D=0A"));
+            sb.AppendFormat("{0};", (City ?? string.Empty).Replace(Environment.NewLine, "=0D=0A"));
+            sb.AppendFormat("{0};", (State ?? string.Empty).Replace(Environment.NewLine, "=0D=0A"));
+            sb.AppendFormat("{0};", (Zip ?? string.Empty).Replace(Environment.NewLine, "=0D=0A"));
+            sb.AppendFormat("{0};", (Country ?? string.Empty).Replace(Environment.NewLine, "=0D=0A"));
             sb.Append(Environment.NewLine);
             if (Label.IsNotNullOrEmpty())
             {

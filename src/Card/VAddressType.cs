@@ -7,7 +7,7 @@ namespace WELVOVIO.Framework.Core.Card
         [StringValue("DOM")]
         Domestic,
 
-        [StringValue("Int")]
+        [StringValue("INTL")]
         International,
 
         [StringValue("Parcel")]
