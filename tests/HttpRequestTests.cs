@@ -46,14 +46,16 @@ namespace WELVOVIO.Framework.Core.Tests
         }
 
         [Theory]
-        [InlineData("api")]
-        [InlineData("api?key=1")]
-        public void GetSendsTheParametersInTheQuery(string path)
+        [InlineData("api", true)]
+        [InlineData("api?key=1", true)]
+        [InlineData("api/", false)]
+        public void GetSendsTheParametersInTheQuery(string path, bool withArgs)
         {
-            var request = Serve(root => HttpRequest.Get(root + path, Args), out _);
+            var request = Serve(root => HttpRequest.Get(root + path, withArgs ? Args : new Dictionary<string, string>()), out _);
             var query = HttpUtility.ParseQueryString(request.Url.Query);
             Assert.Equal("GET", request.HttpMethod);
-            Assert.Equal("x y&z", query["a"]);
+            Assert.Equal("/" + path.Split('?')[0], request.Url.AbsolutePath);
+            Assert.Equal(withArgs ? "x y&z" : null, query["a"]);
             Assert.Equal(path.Contains("key") ? "1" : null, query["key"]);
         }
 
@@ -62,6 +64,7 @@ namespace WELVOVIO.Framework.Core.Tests
         {
             var request = Serve(root => HttpRequest.Post(root + "api", Args), out var body);
             Assert.Equal("POST", request.HttpMethod);
+            Assert.Equal("/api", request.RawUrl);
             Assert.Equal("application/x-www-form-urlencoded", request.ContentType);
             Assert.Equal("x y&z", HttpUtility.ParseQueryString(body)["a"]);
         }

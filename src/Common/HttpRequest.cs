@@ -73,18 +73,18 @@ namespace WELVOVIO.Framework.Core.Common
             HttpWebRequest httpReq = null;
             byte[] bytes;
 
-            if (url.EndsWith("/") == false && url.Contains("?") == false)
-            { url += "/?"; }
+            if (type == HttpType.Get && url.Contains("?") == false)
+            { url += "?"; }
 
             switch (type)
             {
                 case HttpType.Get:
                     parameters.ForEach(kv => postVars.AppendFormat("{0}={1}&", kv.Key, kv.Value.UrlEncode()));
 
-                    if (url.Contains("?"))
+                    if (url.EndsWith("?") == false)
                     { postVars.Insert(0, "&"); }
 
-                    dataUrl = url + (url.Contains("?") ? "" : "?") + postVars.ToString(0, postVars.Length - 1);
+                    dataUrl = url + postVars.ToString().TrimEnd('&');
                     httpReq = System.Net.WebRequest.Create(dataUrl).As<HttpWebRequest>();
                     httpReq.Method = "GET";
                     if (oAuth.IsNotNull())
