@@ -88,6 +88,7 @@ namespace WELVOVIO.Framework.Core.Tests
         public void ListFromStoredProcCreatesEachRow()
         {
             Assert.Equal(new[] { "n2", "n3" }, db.GetListFromStoredProc<Item>("{call dm_list(?)}", P(2).ToArray()).Select(i => i.Name));
+            Assert.Equal(ConnectionState.Closed, db.Connection.State);
         }
 
         [Fact]

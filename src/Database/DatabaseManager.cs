@@ -409,7 +409,7 @@ namespace WELVOVIO.Framework.Core.Database
             try
             {
                 InitConnectionAndCommand(sql, timeout);
-                return _command.ExecuteReader();
+                return _command.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception)
             {
@@ -470,14 +470,15 @@ namespace WELVOVIO.Framework.Core.Database
                 _command.Parameters.Clear();
                 _command.Parameters.AddRange(parameters);
 
-                var reader = _command.ExecuteReader(CommandBehavior.CloseConnection);
-                
-                while (reader.Read())
+                using (var reader = _command.ExecuteReader(CommandBehavior.CloseConnection))
                 {
-                    var t = new T();
-                    t.Create(reader);
+                    while (reader.Read())
+                    {
+                        var t = new T();
+                        t.Create(reader);
 
-                    list.Add(t);
+                        list.Add(t);
+                    }
                 }
             }
             catch (Exception)
