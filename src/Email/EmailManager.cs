@@ -4,6 +4,7 @@ using System.Net.Mail;
 using System.Threading;
 using RazorGenerator.Templating;
 using WELVOVIO.Framework.Core.Calendar;
+using WELVOVIO.Framework.Core.Common;
 
 namespace WELVOVIO.Framework.Core.Email
 {
@@ -98,14 +99,16 @@ namespace WELVOVIO.Framework.Core.Email
 
             try
             {
-                SmtpClient smtpClient = new SmtpClient(Settings.Server, Settings.Port);
-                smtpClient.EnableSsl = Settings.UseSSL;
-                if (!string.IsNullOrEmpty(Settings.UserName) && !string.IsNullOrEmpty(Settings.Password))
+                using (SmtpClient smtpClient = new SmtpClient(Settings.Server, Settings.Port))
                 {
-                    smtpClient.UseDefaultCredentials = false;
-                    smtpClient.Credentials = new System.Net.NetworkCredential(Settings.UserName, Settings.Password);
+                    smtpClient.EnableSsl = Settings.UseSSL;
+                    if (!string.IsNullOrEmpty(Settings.UserName) && !string.IsNullOrEmpty(Settings.Password))
+                    {
+                        smtpClient.UseDefaultCredentials = false;
+                        smtpClient.Credentials = new System.Net.NetworkCredential(Settings.UserName, Settings.Password);
+                    }
+                    smtpClient.Send(message);
                 }
-                smtpClient.Send(message);
             }
             catch (SmtpException)
             {
@@ -117,7 +120,8 @@ namespace WELVOVIO.Framework.Core.Email
         {
             ThreadPool.QueueUserWorkItem(param =>
             {
-                Send();
+                // A failed send has no caller on this thread to reach, so it must not end the process.
+                Try.CatchAndLog(Send, null);
             });
         }
 
