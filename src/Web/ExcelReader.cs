@@ -77,25 +77,30 @@ namespace WELVOVIO.Framework.Core.Web
                 _dbManager.Connection.Open();
             }
 
-            // Each row of the Tables schema supplies one table name to query.
-            DataTable sheetNames = ((OleDbConnection)_dbManager.Connection).GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
-            foreach (DataRow dr in sheetNames.Rows)
+            try
             {
-                tableName = dr["TABLE_NAME"].IfNullOrDBNull("").ToString();
-                // Names ending in "$_" are skipped. Every other name is queried whole, and the
-                // brackets let a name contain spaces.
-                if (!tableName.EndsWith("$_"))
+                // Each row of the Tables schema supplies one table name to query.
+                DataTable sheetNames = ((OleDbConnection)_dbManager.Connection).GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                foreach (DataRow dr in sheetNames.Rows)
                 {
-                    excel = new ExcelSheet(tableName);
-                    excel.Data = _dbManager.GetDataSet(StringExtensions.FormatLine("SELECT * FROM [{0}]", excel.Name));
+                    tableName = dr["TABLE_NAME"].IfNullOrDBNull("").ToString();
+                    // Names ending in "$_" are skipped. Every other name is queried whole, and the
+                    // brackets let a name contain spaces.
+                    if (!tableName.EndsWith("$_"))
+                    {
+                        excel = new ExcelSheet(tableName);
+                        excel.Data = _dbManager.GetDataSet(StringExtensions.FormatLine("SELECT * FROM [{0}]", excel.Name));
 
-                    this.Sheets.Add(excel);
+                        this.Sheets.Add(excel);
+                    }
                 }
             }
-
-            if (_dbManager.Connection.State == ConnectionState.Open)
+            finally
             {
-                _dbManager.Connection.Close();
+                if (_dbManager.Connection.State == ConnectionState.Open)
+                {
+                    _dbManager.Connection.Close();
+                }
             }
         }
     }

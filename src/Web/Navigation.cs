@@ -103,7 +103,8 @@ namespace WELVOVIO.Framework.Core.Web
         {
             var points = Points.SelectRecursive(p => p.Points);
             var point = points.Where(p => p.Name.ToLower() == name.ToLower()).FirstOrDefault();
-            this[point.Name].IsVisible = isVisible;
+            if (point != null)
+                this[point.Name].IsVisible = isVisible;
 
             // Update the Navigation Object in session
             NavigationSession.Save(this);
