@@ -34,6 +34,13 @@ namespace WELVOVIO.Framework.Core.Tests
             var png = ms.ToArray();
             Assert.Same(png, png.Resize(40, 20));
             Assert.Equal(new Size(20, 10), png.Resize(20, 20).ToImage().Size);
+            // A red image of the same target size first: none of its pixels may show through the transparent one.
+            var red = new Bitmap(40, 20);
+            using (var g = Graphics.FromImage(red)) g.Clear(Color.Red);
+            var redMs = new MemoryStream();
+            red.Save(redMs, System.Drawing.Imaging.ImageFormat.Png);
+            Assert.True(((Bitmap)redMs.ToArray().Resize(20, 20).ToImage()).GetPixel(5, 5).R > 200);
+            Assert.True(((Bitmap)png.Resize(20, 20).ToImage()).GetPixel(5, 5).R < 50);
             Assert.Equal(Convert.ToBase64String(png), png.ToBase64());
             Assert.Null(new byte[] { 1 }.ToImage());
             Assert.Null(new byte[0].ToImage());
@@ -99,7 +106,7 @@ namespace WELVOVIO.Framework.Core.Tests
         class Person
         {
             [Description("Full name")] public string Name { get; set; }
-            public int Age { get; set; }
+            public int? Age { get; set; }
         }
 
         [Fact]
@@ -108,7 +115,8 @@ namespace WELVOVIO.Framework.Core.Tests
             var source = new List<int> { 1, 2, 2, 3 };
             Assert.Equal(new[] { 1, 2, 2, 3 }, source.Randomize().OrderBy(i => i));
             Assert.Empty(source);
-            var table = new List<Person> { new Person { Name = "Ann", Age = 3 } }.ToDataTable();
+            var table = new List<Person> { new Person { Name = "Ann", Age = 3 }, new Person { Name = "Bo" } }.ToDataTable();
+            Assert.Equal(DBNull.Value, table.Rows[1]["Age"]);
             Assert.Equal("Person Full name Age Ann 3", Join(new object[] { table.TableName }.Concat(table.Columns.Cast<DataColumn>().Select(c => c.ColumnName)).Concat(table.Rows[0].ItemArray)));
             var words = new List<string> { "a", "b" };
             Assert.Equal("<ol class=\"m\"><li>a</li><li>b</li></ol>", words.ToHTMLList(true, "m"));

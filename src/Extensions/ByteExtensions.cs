@@ -9,10 +9,6 @@ namespace WELVOVIO.Framework.Core.Extensions
 {
     public static class ByteExtensions
     {
-        #region Members
-        static readonly IList<Tuple<Rectangle, Image>> BitmapSizes = new List<Tuple<Rectangle, Image>>();
-        #endregion
-
         #region Methods
         /// <summary>Resizes an image
         /// </summary>
@@ -46,15 +42,9 @@ namespace WELVOVIO.Framework.Core.Extensions
                         width = (int)Math.Round(heightRatio * imgWidth);
                         height = (int)Math.Round(heightRatio * imgHeight);
                     }
-                    // Create new image from existing bitmap, or create a new one.
-                    var bitmap = BitmapSizes.FirstOrDefault(t => t.Item1.Height == height && t.Item1.Width == width);
-                    if (bitmap == null)
-                    {
-                        bitmap = new Tuple<Rectangle, Image>(new Rectangle(0, 0, width, height), new Bitmap(width, height));
-                        BitmapSizes.Add(bitmap);
-                    }
-                    var rectangle = bitmap.Item1;
-                    var image = bitmap.Item2;
+                    // Create a new bitmap of the new size for this call alone.
+                    var rectangle = new Rectangle(0, 0, width, height);
+                    using (var image = new Bitmap(width, height))
                     using (var graphic = Graphics.FromImage(image))
                     {
                         // Smooth the rendering of new image.
@@ -99,11 +89,10 @@ namespace WELVOVIO.Framework.Core.Extensions
             Image image = null;
             try
             {
-                using (MemoryStream stream = new MemoryStream(bytes, 0, bytes.Length))
-                {
-                    stream.Write(bytes, 0, bytes.Length);
-                    image = Image.FromStream(stream);
-                }
+                // The stream stays open: the image reads from it for as long as it lives.
+                MemoryStream stream = new MemoryStream(bytes, 0, bytes.Length);
+                stream.Write(bytes, 0, bytes.Length);
+                image = Image.FromStream(stream);
             }
             catch (Exception)
             {
