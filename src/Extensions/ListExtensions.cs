@@ -83,11 +83,11 @@ namespace WELVOVIO.Framework.Core.Extensions
 
                 // if the description attribute is not null set the column name with its value
                 if (description.IsNotNull())
-                    dataTable.Columns.Add(description.Description, pi.PropertyType);
+                    dataTable.Columns.Add(description.Description, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
 
                 // if the description attribute IS null set the column name to the property name
                 else
-                    dataTable.Columns.Add(pi.Name, pi.PropertyType);
+                    dataTable.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
             }
             #endregion
 
