@@ -16,8 +16,11 @@ namespace WELVOVIO.Framework.Core.Tests
         public void AChainListsTheErrorsByFieldName()
         {
             var model = new Person { Email = "someone@", Age = 12 };
-            var validator = new Validator(true).Item(() => model.Email).IsNotEmpty().IsEmailValid().Item(() => model.Age).IsBetween(18, 99);
-            Assert.Equal(new[] { "Email - Value must be a valid email address", "Age - Value must be between 18 and 99" }, validator.Errors);
+            var zip = "1";
+            var validator = new Validator(true).Item(() => model.Email).IsNotEmpty().IsEmailValid().Item(() => model.Age).IsBetween(18, 99)
+                .Item(() => zip).IsZipCodeValid().Item(() => 5).IsBetween(18, 99);
+            Assert.Equal(new[] { "Email - Value must be a valid email address", "Age - Value must be between 18 and 99",
+                "zip - Value must be a valid US Zip Code", "Value must be between 18 and 99" }, validator.Errors);
         }
 
         [Fact]
@@ -48,9 +51,9 @@ namespace WELVOVIO.Framework.Core.Tests
         [Fact]
         public void NullsAreComparedNotDereferenced()
         {
-            var validator = new Validator().Item((string)null).Is(null).Is("x").IsNot("x").IsDecimal(5, 2, true)
+            var validator = new Validator().Item((string)null).Is(null).Is("x").IsNot("x").IsDecimal(5, 2, true).IsNotEmpty()
                 .Item("x").Is("x").Is(null).IsNot(null).IsNot("x");
-            Assert.Equal(new[] { "Value must equal x", "Value must equal ", "Value must not equal x" }, validator.Errors);
+            Assert.Equal(new[] { "Value must equal x", "Value cannot be empty", "Value must equal ", "Value must not equal x" }, validator.Errors);
         }
 
         [Fact]

@@ -33,10 +33,10 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator Contains(string value, string message)
         {
-            if (string.IsNullOrEmpty(_itemToValidate.ToString()))
+            if (string.IsNullOrEmpty(Convert.ToString(_itemToValidate)))
                 return CheckForErrors(false, message);
 
-            return CheckForErrors(_itemToValidate.ToString().Contains(value), message);
+            return CheckForErrors(Convert.ToString(_itemToValidate).Contains(value), message);
         }
 
         public Validator DoesNotContain(string value)
@@ -46,10 +46,10 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator DoesNotContain(string value, string message)
         {
-            if (string.IsNullOrEmpty(_itemToValidate.ToString()))
+            if (string.IsNullOrEmpty(Convert.ToString(_itemToValidate)))
                 return this;
 
-            return CheckForErrors(!_itemToValidate.ToString().Contains(value), message);
+            return CheckForErrors(!Convert.ToString(_itemToValidate).Contains(value), message);
         }
 
         public Validator End()
@@ -73,22 +73,22 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsAlpha()
         {
-            return CheckForErrors(Rule.IsAlpha(_itemToValidate.ToString()), "Value must be all alpha characters");
+            return CheckForErrors(Rule.IsAlpha(Convert.ToString(_itemToValidate)), "Value must be all alpha characters");
         }
 
         public Validator IsAlpha(string message)
         {
-            return CheckForErrors(Rule.IsAlpha(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsAlpha(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsAlphaNumeric()
         {
-            return CheckForErrors(Rule.IsAlphaNumeric(_itemToValidate.ToString()), "Value must be all alpha or numeric characters");
+            return CheckForErrors(Rule.IsAlphaNumeric(Convert.ToString(_itemToValidate)), "Value must be all alpha or numeric characters");
         }
 
         public Validator IsAlphaNumeric(string message)
         {
-            return CheckForErrors(Rule.IsAlphaNumeric(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsAlphaNumeric(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsBetween(int min, int max)
@@ -99,7 +99,7 @@ namespace WELVOVIO.Framework.Core.Validation
         public Validator IsBetween(int min, int max, string message)
         {
             int result = 0;
-            if (int.TryParse(_itemToValidate.ToString(), out result))
+            if (int.TryParse(Convert.ToString(_itemToValidate), out result))
                 return CheckForErrors(result >= min && result <= max, message);
             return CheckForErrors(false, message);
         }
@@ -128,7 +128,7 @@ namespace WELVOVIO.Framework.Core.Validation
                 return CheckForErrors(true, message);
             else
             {
-                string val = Rule.IsNumeric(_itemToValidate.ToString()) ? _itemToValidate.ToString().TrimStart(new char[] { '-' }) : null;
+                string val = Rule.IsNumeric(Convert.ToString(_itemToValidate)) ? Convert.ToString(_itemToValidate).TrimStart(new char[] { '-' }) : null;
                 return CheckForErrors((val != null) ? (val.Contains(".") ? (val.IndexOf('.') <= precision - scale && val.Split(new char[] { '.' })[1].Length <= scale) : (val.Length <= (precision - scale))) : false, message);
             }
         }
@@ -140,7 +140,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsEmailValid(string message)
         {
-            return CheckForErrors(Rule.IsEmail(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsEmail(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsEmpty()
@@ -150,7 +150,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsEmpty(string message)
         {
-            return CheckForErrors(string.IsNullOrEmpty(_itemToValidate.ToString()), message);
+            return CheckForErrors(string.IsNullOrEmpty(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsFalse()
@@ -172,7 +172,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsGreaterThanOrEqualTo(int minValue, string message)
         {
-            if (!Rule.IsNumeric(_itemToValidate.ToString()))
+            if (!Rule.IsNumeric(Convert.ToString(_itemToValidate)))
                 return CheckForErrors(false, message);
             return CheckForErrors(Convert.ToDouble(_itemToValidate) >= minValue, message);
         }
@@ -201,7 +201,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsLessThanOrEqualTo(int maxValue, string message)
         {
-            if (!Rule.IsNumeric(_itemToValidate.ToString()))
+            if (!Rule.IsNumeric(Convert.ToString(_itemToValidate)))
                 return CheckForErrors(false, message);
             return CheckForErrors(Convert.ToDouble(_itemToValidate) <= maxValue, message);
         }
@@ -213,7 +213,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsMatch(string pattern, string message)
         {
-            return CheckForErrors(Regex.IsMatch(_itemToValidate.ToString(), pattern), message);
+            return CheckForErrors(Regex.IsMatch(Convert.ToString(_itemToValidate), pattern), message);
         }
 
         public Validator IsNot(object value)
@@ -238,7 +238,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsNotEmpty(string message)
         {
-            return CheckForErrors(!string.IsNullOrEmpty(_itemToValidate.ToString()), message);
+            return CheckForErrors(!string.IsNullOrEmpty(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsNotNull()
@@ -263,12 +263,12 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsNumeric()
         {
-            return CheckForErrors(Rule.IsNumeric(_itemToValidate.ToString()), "Value must be a numeric value");
+            return CheckForErrors(Rule.IsNumeric(Convert.ToString(_itemToValidate)), "Value must be a numeric value");
         }
 
         public Validator IsNumeric(string message)
         {
-            return CheckForErrors(Rule.IsNumeric(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsNumeric(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsPhoneValid()
@@ -278,7 +278,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsPhoneValid(string message)
         {
-            return CheckForErrors(Rule.IsUSPhone(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsUSPhone(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsTrue()
@@ -300,7 +300,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsUrlValid(string message)
         {
-            return CheckForErrors(Rule.IsUrl(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsUrl(Convert.ToString(_itemToValidate)), message);
         }
 
         public Validator IsZipCodeValid()
@@ -310,7 +310,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsZipCodeValid(string message)
         {
-            return CheckForErrors(Rule.IsZipCode(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsZipCode(Convert.ToString(_itemToValidate)), message);
         }
         public Validator IsZipCodeValidWithOptionalFour()
         {
@@ -319,7 +319,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsZipCodeValidWithOptionalFour(string message)
         {
-            return CheckForErrors(Rule.IsZipCodeWithOptionalFour(_itemToValidate.ToString()), message);
+            return CheckForErrors(Rule.IsZipCodeWithOptionalFour(Convert.ToString(_itemToValidate)), message);
         }
         public Validator IsYearCurrentOrGreater()
         {
@@ -328,7 +328,7 @@ namespace WELVOVIO.Framework.Core.Validation
 
         public Validator IsYearCurrentOrGreater(string message)
         {
-            if (!Rule.IsNumeric(_itemToValidate.ToString()))
+            if (!Rule.IsNumeric(Convert.ToString(_itemToValidate)))
                 return CheckForErrors(false, message);
             return CheckForErrors(Convert.ToInt32(_itemToValidate) >= DateTime.Now.Year, message);
         }
@@ -361,20 +361,20 @@ namespace WELVOVIO.Framework.Core.Validation
 
         private Object GetPropertyNameAndValue(Expression<Func<Object>> exp, ref string propName)
         {
-            PropertyInfo propInfo = null;
+            MemberInfo propInfo = null;
 
-            //cast as necessary, based on type of expression passed
+            //cast as necessary, based on type of expression passed; a property, field or captured local gives its name
             if (exp.Body is MemberExpression)
-                propInfo = ((MemberExpression)exp.Body).Member as PropertyInfo;
+                propInfo = ((MemberExpression)exp.Body).Member;
             else if (exp.Body is UnaryExpression)
             {
                 var op = ((UnaryExpression)exp.Body).Operand;
-                propInfo = ((MemberExpression)op).Member as PropertyInfo;
+                propInfo = (op as MemberExpression)?.Member;
             }
 
             //Compile and execute the lamda to get the object value
             var retval = exp.Compile().DynamicInvoke();
-            propName = propInfo.Name;
+            propName = propInfo == null ? "" : propInfo.Name;
             return retval;
         }
     }
