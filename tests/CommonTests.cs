@@ -19,7 +19,13 @@ namespace WELVOVIO.Framework.Core.Tests
             foreach (var p in new[] { new PagedList<int>(items.AsQueryable(), 2, 3), new PagedList<int>(items.Select(i => i), 2, 3), new PagedList<int>(items, 2, 3) })
                 Assert.Equal(new[] { 7, 7, 3 }, p.Concat(new[] { p.TotalCount, p.TotalPages }));
             Assert.Equal(2, new PagedList<int>(items.Take(6), 0, 3).TotalPages);
-            Assert.Equal(7, new PagedList<int>(items, 0, -1).Count);
+            foreach (var size in new[] { -1, 0 })
+            {
+                var all = new PagedList<int>(items, 0, size);
+                Assert.Equal(new[] { 7, 1 }, new[] { all.Count, all.TotalPages });
+                var wall = new WCFPagedList<int>(items, 0, size);
+                Assert.Equal(new[] { 7, 1 }, new[] { wall.Data.Count(), wall.TotalPages });
+            }
             var w = new WCFPagedList<int>(items, 1, 3);
             Assert.Equal(new[] { 4, 5, 6, 7, 3 }, w.Data.Concat(new[] { w.TotalCount, w.TotalPages }));
             w = new WCFPagedList<int>((IEnumerable<int>)null, 0, 3);

@@ -62,7 +62,7 @@ namespace WELVOVIO.Framework.Core.Collections
         {
             LoadProperties(source.Count(), pageIndex, pageSize);
 
-            if (pageSize > -1)
+            if (pageSize > 0)
             { AddRange(source.Skip(pageIndex * pageSize).Take(pageSize).ToList()); }
             else
             { AddRange(source.ToList()); }
@@ -78,7 +78,7 @@ namespace WELVOVIO.Framework.Core.Collections
         {
             LoadProperties(source.Count(), pageIndex, pageSize);
 
-            if (pageSize > -1)
+            if (pageSize > 0)
             { AddRange(source.Skip(pageIndex * pageSize).Take(pageSize).ToList()); }
             else
             { AddRange(source.ToList()); }
@@ -94,7 +94,7 @@ namespace WELVOVIO.Framework.Core.Collections
         {
             LoadProperties(source.Count(), pageIndex, pageSize);
 
-            if (pageSize > -1)
+            if (pageSize > 0)
             { AddRange(source.Skip(pageIndex * pageSize).Take(pageSize).ToList()); }
             else
             { AddRange(source.ToList()); }
@@ -104,9 +104,10 @@ namespace WELVOVIO.Framework.Core.Collections
         private void LoadProperties(int totalCount, int pageIndex, int pageSize)
         {
             TotalCount = totalCount;
-            TotalPages = totalCount / pageSize;
+            // A page size below one puts every item on one page.
+            TotalPages = pageSize > 0 ? totalCount / pageSize : (totalCount > 0 ? 1 : 0);
 
-            if (totalCount % pageSize > 0)
+            if (pageSize > 0 && totalCount % pageSize > 0)
             { TotalPages++; }
 
             PageIndex = pageIndex;
