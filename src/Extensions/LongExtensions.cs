@@ -64,7 +64,7 @@ namespace WELVOVIO.Framework.Core.Extensions
                     return false;
                 }
             }
-            // Odd divisors are tested up to the square; 1 is excluded at the end.
+            // Odd divisors are tested up to the square; 1 and negative numbers are excluded at the end.
             for (long i = 3; (i * i) <= candidate; i += 2)
             {
                 // The loop starts at 3 and steps by 2 because even divisors are already ruled out.
@@ -74,9 +74,9 @@ namespace WELVOVIO.Framework.Core.Extensions
                     return false;
                 }
             }
-            // 1 skips the loop because 9 > 1, so it is excluded only here. For 7, the loop also
-            // does not run and the result is true.
-            return candidate != 1;
+            // 1 and negative numbers skip the loop because 9 > 1, so they are excluded only here.
+            // For 7, the loop also does not run and the result is true.
+            return candidate > 1;
         }
     }
 }
