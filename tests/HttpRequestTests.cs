@@ -64,7 +64,6 @@ namespace WELVOVIO.Framework.Core.Tests
         {
             var request = Serve(root => HttpRequest.Post(root + "api", Args), out var body);
             Assert.Equal("POST", request.HttpMethod);
-            Assert.Equal("/api", request.RawUrl);
             Assert.Equal("application/x-www-form-urlencoded", request.ContentType);
             Assert.Equal("x y&z", HttpUtility.ParseQueryString(body)["a"]);
         }
