@@ -3,7 +3,6 @@
  * int, nullable int or string. Each method first clears the current selection and then sets every
  * item's Selected flag from the comparison.
  */
-using System;
 using System.Web.UI.WebControls;
 
 namespace WELVOVIO.Framework.Core.Extensions
@@ -79,7 +78,7 @@ namespace WELVOVIO.Framework.Core.Extensions
             // A null int? turns into the empty string through ToString, so null selects items
             // whose Value is "". A value of 5 is compared as "5".
             foreach (ListItem item in listControl.Items)
-                item.Selected = (item.Value == (value == null ? (int?)null : Convert.ToInt32(value)).ToString());
+                item.Selected = (item.Value == value.ToString());
         }
 
         public static void SelectByValue(this ListControl listControl, string value)
