@@ -32,8 +32,8 @@ namespace WELVOVIO.Framework.Core.Common
             // encrypt
             using (ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV))
             {
-                byte[] xXml = Encoding.UTF8.GetBytes(text);
-                encrypted = InMemoryCrypt(xXml, encryptor);
+                byte[] plainBytes = Encoding.UTF8.GetBytes(text);
+                encrypted = InMemoryCrypt(plainBytes, encryptor);
             }
 
             return Convert.ToBase64String(encrypted);
@@ -54,8 +54,8 @@ namespace WELVOVIO.Framework.Core.Common
             // decrypt
             using (ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV))
             {
-                byte[] xBuff = Convert.FromBase64String(text);
-                decrypted = InMemoryCrypt(xBuff, decryptor);
+                byte[] cipherBytes = Convert.FromBase64String(text);
+                decrypted = InMemoryCrypt(cipherBytes, decryptor);
             }
 
             return Encoding.UTF8.GetString(decrypted);
@@ -88,11 +88,11 @@ namespace WELVOVIO.Framework.Core.Common
             var rfc = new Rfc2898DeriveBytes(password, salt);
 
             var aes = new RijndaelManaged();
-            int bits = aes.KeySize / 8; // convert bit count to byte count
-            int blocks = aes.BlockSize / 8;
+            int keyBytes = aes.KeySize / 8; // convert bit count to byte count
+            int blockBytes = aes.BlockSize / 8;
 
-            aes.Key = rfc.GetBytes(bits);
-            aes.IV = rfc.GetBytes(blocks);
+            aes.Key = rfc.GetBytes(keyBytes);
+            aes.IV = rfc.GetBytes(blockBytes);
 
             return aes;
         }
