@@ -69,7 +69,7 @@ namespace WELVOVIO.Framework.Core.Common
             var returnString = string.Empty;
 
             string dataUrl = string.Empty;
-            var postVars = new StringBuilder();
+            var query = new StringBuilder();
             HttpWebRequest httpReq = null;
             byte[] bytes;
 
@@ -79,12 +79,12 @@ namespace WELVOVIO.Framework.Core.Common
             switch (type)
             {
                 case HttpType.Get:
-                    parameters.ForEach(kv => postVars.AppendFormat("{0}={1}&", kv.Key, kv.Value.UrlEncode()));
+                    parameters.ForEach(kv => query.AppendFormat("{0}={1}&", kv.Key, kv.Value.UrlEncode()));
 
                     if (url.EndsWith("?") == false)
-                    { postVars.Insert(0, "&"); }
+                    { query.Insert(0, "&"); }
 
-                    dataUrl = url + postVars.ToString().TrimEnd('&');
+                    dataUrl = url + query.ToString().TrimEnd('&');
                     httpReq = System.Net.WebRequest.Create(dataUrl).As<HttpWebRequest>();
                     httpReq.Method = "GET";
                     if (oAuth.IsNotNull())

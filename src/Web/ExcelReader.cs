@@ -67,7 +67,7 @@ namespace WELVOVIO.Framework.Core.Web
 
         private void LoadSheets()
         {
-            ExcelSheet excel = null;
+            ExcelSheet sheet = null;
             string tableName = string.Empty;
 
             // The connection is opened only when it is closed and closed only when it is open, so
@@ -88,10 +88,10 @@ namespace WELVOVIO.Framework.Core.Web
                     // brackets let a name contain spaces.
                     if (!tableName.EndsWith("$_"))
                     {
-                        excel = new ExcelSheet(tableName);
-                        excel.Data = _dbManager.GetDataSet(StringExtensions.FormatLine("SELECT * FROM [{0}]", excel.Name));
+                        sheet = new ExcelSheet(tableName);
+                        sheet.Data = _dbManager.GetDataSet(StringExtensions.FormatLine("SELECT * FROM [{0}]", sheet.Name));
 
-                        this.Sheets.Add(excel);
+                        this.Sheets.Add(sheet);
                     }
                 }
             }
