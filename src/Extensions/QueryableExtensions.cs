@@ -189,7 +189,7 @@ namespace WELVOVIO.Framework.Core.Extensions
 
             // Each constant is typed as TValue so that its type matches the selector body, which
             // Expression.Equal requires, including for nullable types.
-            IEnumerable<Expression> equals = collection.Select(value => (Expression)Expression.Equal(selector.Body, Expression.Constant(value, typeof(TValue))));
+            IEnumerable<Expression> equals = collection.Select(value => Expression.Equal(selector.Body, Expression.Constant(value, typeof(TValue))));
             // For x => x.Id and {1, 2, 3}, this builds ((x.Id == 1 | x.Id == 2) | x.Id == 3) as
             // the Where body.
             Expression body = equals.Aggregate((accumulate, equal) => Expression.Or(accumulate, equal));
